@@ -223,6 +223,7 @@ public class TitleController : MonoBehaviour {
 	}
 
 	void RegisterPush(){
+		SubscribePushTopic();
 	}
 
 }

@@ -36,7 +36,7 @@ public class AppManager : MonoBehaviour
 
     //IndexFileが変更された場合はここのバージョンも上げる
     private readonly string FileIndex = "Index_V"; //ここは端末側のIndexFileの名前
-    private readonly string URLbase = "http://content-server.example/aha/";
+    private readonly string URLbase = System.Environment.GetEnvironmentVariable("AHA_URLBASE") ?? "http://content-server.example/aha/";
 
     public QuestionInfo currentQuestionInfo;
     public int currentPackNum;

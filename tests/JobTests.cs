@@ -21,11 +21,14 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void RelaunchKeepsSoundHintsAndSignIn() {
+	public void RelaunchKeepsSettingsAndChecksTheLoginBonus() {
 		Click("OnValueChangedSound");
 		Click("PushedGoogleButton");
 		am.data.AddHint(100);
+		Engine.Quit();
+		PlayerPrefs.SetString("ja67JSsss", System.DateTime.Now.AddDays(-1).ToShortDateString());
 		Restart();
+		Assert.Contains("Login Bonus !", log);
 		Assert.False(Host.Find("OnValueChangedSound").GetComponent<Toggle>().isOn);
 		Assert.Equal("99", Text("HintText"));
 		Assert.Contains("Player Connected Game Service", log);

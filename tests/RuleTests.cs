@@ -97,11 +97,15 @@ public class RuleTests : GameTest {
 
 	[Fact]
 	public void ClearOfTheLastQuestionWrapsToTheFirstUnsolved() {
+		ShowPackList();
+		am.data.SetClearData(0, 0);
+		Click("OnClickHome");
+		Run(0.5f);
 		Play(1, 3);
 		Click("OnClickAnswerButton");
 		Run(2.5f);
-		Assert.Equal("#1", Text("QuestionNumText"));
-		Assert.Equal(0, am.currentQuestionInfoNum);
+		Assert.Equal("#2", Text("QuestionNumText"));
+		Assert.Equal(1, am.currentQuestionInfoNum);
 	}
 
 	[Fact]
@@ -123,10 +127,15 @@ public class RuleTests : GameTest {
 	[Fact]
 	public void HintMasksStayInsideThePictureNearItsEdge() {
 		Play(1, 2);
-		Click("OnClickHintButton");
-		Assert.InRange(game.LeftMask.sizeDelta.x, 0, 100);
-		Assert.InRange(game.TopMask.sizeDelta.y, 0, 300);
-		Assert.Equal(-game.TopMask.sizeDelta.y, game.LeftMask.anchoredPosition.y);
+		for (int i = 0; i < 5; i++) {
+			Click("OnClickHintButton");
+			Assert.InRange(game.LeftMask.sizeDelta.x, 0, 100);
+			Assert.InRange(game.TopMask.sizeDelta.y, 0, 300);
+			Assert.Equal(-game.TopMask.sizeDelta.y, game.LeftMask.anchoredPosition.y);
+			Click("OnClickMissButton");
+			Click("OnClickRetry");
+			Run(1.5f);
+		}
 	}
 
 	[Fact]
@@ -184,6 +193,8 @@ public class RuleTests : GameTest {
 
 	[Fact]
 	public void PopUpShowsOnlyInJapaneseAfterThreePlaysOnItsRate() {
+		Restart(SystemLanguage.Japanese);
+		Assert.DoesNotContain("i-mobile pop-up shown", log);
 		for (int i = 0; i < 4; i++) {
 			am.data.CountUpPlayCount();
 		}

@@ -82,9 +82,6 @@ namespace UnityEngine {
 		private bool active = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) {
 			this.name = name;
 			transform = new RectTransform();
@@ -187,14 +184,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() {
 			return gameObject.GetComponent<T>();
-		}
-
-		public T GetComponentInChildren<T>() {
-			return gameObject.GetComponentInChildren<T>();
-		}
-
-		public void SendMessage(string methodName, object value) {
-			gameObject.SendMessage(methodName, value);
 		}
 
 		internal Component Copy() {

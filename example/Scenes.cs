@@ -196,7 +196,8 @@ public static class Scenes {
 	}
 
 	static GameObject Image(string name, Transform parent) {
-		Add<Image>(name, parent).sprite = Picture(name, 540, 810);
-		return parent.GetChild(parent.childCount - 1).gameObject;
+		Image image = Add<Image>(name, parent);
+		image.sprite = Picture(name, 540, 810);
+		return image.gameObject;
 	}
 }

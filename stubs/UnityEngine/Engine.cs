@@ -96,22 +96,14 @@ namespace UnityEngine {
 					Call(b, "Start");
 				}
 			}
-			foreach (MonoBehaviour b in Behaviours()) {
-				if (b.started) {
-					Call(b, "Update");
-				}
-			}
+			CallStarted("Update");
 			foreach (Coroutine co in coroutines.ToList()) {
 				if (!co.done && (co.owner == null || co.ready())) {
 					Step(co);
 				}
 			}
 			coroutines.RemoveAll(co => co.done);
-			foreach (MonoBehaviour b in Behaviours()) {
-				if (b.started) {
-					Call(b, "LateUpdate");
-				}
-			}
+			CallStarted("LateUpdate");
 			FlushDestroy();
 			if (pendingLevel != null) {
 				string level = pendingLevel;
@@ -131,17 +123,30 @@ namespace UnityEngine {
 				building = false;
 			}
 			loadedLevel = level;
-			foreach (GameObject go in scene.Skip(first).ToList()) {
+			Awake(scene.Skip(first).ToList());
+			FlushDestroy();
+		}
+
+		// Behaviours of objects active in the hierarchy; objects destroyed are out of the scene.
+		static IEnumerable<MonoBehaviour> Behaviours() {
+			return scene.ToList().SelectMany(go => go.components.ToList().OfType<MonoBehaviour>()
+				.Where(b => b.awoken && b.enabled && go.activeInHierarchy));
+		}
+
+		static void CallStarted(string name) {
+			foreach (MonoBehaviour b in Behaviours()) {
+				if (b.started) {
+					Call(b, name);
+				}
+			}
+		}
+
+		internal static void Awake(List<GameObject> objects) {
+			foreach (GameObject go in objects) {
 				foreach (Component c in go.components.ToList()) {
 					Awake(c);
 				}
 			}
-			FlushDestroy();
-		}
-
-		static IEnumerable<MonoBehaviour> Behaviours() {
-			return scene.ToList().SelectMany(go => go.components.ToList().OfType<MonoBehaviour>()
-				.Where(b => b.awoken && b.enabled && !b.destroyed && !go.destroyed && go.activeInHierarchy));
 		}
 
 		internal static void Awake(Component c) {

@@ -39,7 +39,7 @@ namespace UnityEngine {
 
 		public static Object FindObjectOfType(Type type) {
 			foreach (GameObject go in Engine.scene.ToList()) {
-				if (go.activeInHierarchy && !go.destroyed) {
+				if (go.activeInHierarchy) {
 					Component c = go.components.FirstOrDefault(type.IsInstanceOfType);
 					if (c != null) {
 						return c;
@@ -63,11 +63,7 @@ namespace UnityEngine {
 			}
 			List<GameObject> added = copy.transform.Descendants().Select(t => t.gameObject).ToList();
 			Engine.scene.AddRange(added);
-			foreach (GameObject go in added) {
-				foreach (Component c in go.components.ToList()) {
-					Engine.Awake(c);
-				}
-			}
+			Engine.Awake(added);
 			return original is GameObject ? copy : map[original];
 		}
 
@@ -145,7 +141,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			return Engine.scene.Where(go => go.tag == tag && go.activeInHierarchy && !go.destroyed).ToArray();
+			return Engine.scene.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 
 		internal GameObject CopyTree(Transform parent, Dictionary<Object, Object> map) {

@@ -70,6 +70,13 @@ public static class Host {
 			if (sprite != null) {
 				screen.Append(" [image " + sprite.name + " " + sprite.texture.width + "x" + sprite.texture.height + "]");
 			}
+			if (image != null && image.color.a < 1) {
+				screen.Append(" [alpha " + image.color.a.ToString("0.00") + "]");
+			}
+			if (image != null && image.material != null) {
+				Color c = image.material.color;
+				screen.Append(" [colour " + c.r.ToString("0.00") + " " + c.g.ToString("0.00") + " " + c.b.ToString("0.00") + "]");
+			}
 			screen.AppendLine();
 		}
 		return screen.ToString();

@@ -1,5 +1,6 @@
 // The start: plays the Unity player's part. Builds the scenes, starts "Title", runs about 30
-// frames a second and applies one typed command a frame; end of input quits.
+// frames a second and applies one typed command a frame, once the frame's new objects have
+// started; end of input quits.
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -22,13 +23,15 @@ public static class Program {
 
 		Scenes.Register();
 		Application.LoadLevel("Title");
+		Engine.Frame(FrameTime);
 		float holdUntil = 0;
 		while (!(ended && commands.IsEmpty && Time.unscaledTime >= holdUntil)) {
-			string line;
-			if (Time.unscaledTime >= holdUntil && commands.TryDequeue(out line)) {
-				holdUntil = Time.unscaledTime + Apply(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
-			}
-			Engine.Frame(FrameTime);
+			Engine.Frame(FrameTime, () => {
+				string line;
+				if (Time.unscaledTime >= holdUntil && commands.TryDequeue(out line)) {
+					holdUntil = Time.unscaledTime + Apply(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+				}
+			});
 			Thread.Sleep((int)(FrameTime * 1000));
 		}
 		Engine.Quit();

@@ -131,6 +131,7 @@ public static class Scenes {
 		gc.MissImage = Obj("MissImage", canvas, false);
 		gc.TimeSlider = Add<Slider>("TimeSlider", canvas);
 		gc.SliderMaterial = new Material();
+		gc.TimeSlider.gameObject.AddComponent<Image>().material = gc.SliderMaterial;
 		gc.HintNumText = Label("HintNumText", canvas, "");
 		gc.QuestionNumText = Label("QuestionNumText", canvas, "");
 		Btn("OnClickHintButton", canvas, gc.OnClickHintButton).gameObject.AddComponent<GUIEvent>();

@@ -77,7 +77,7 @@ namespace UnityEngine {
 			Directory.CreateDirectory(dataFolder);
 			cacheFolder = Path.Combine(dataFolder, "cache");
 			PlayerPrefs.Open(Path.Combine(dataFolder, "prefs.txt"));
-			Application.platform = RuntimePlatform.Android;
+			Application.platform = Application.EnvironmentPlatform();
 			Application.systemLanguage = Application.EnvironmentLanguage();
 			Input.mousePosition = Vector3.zero;
 		}
@@ -88,7 +88,8 @@ namespace UnityEngine {
 			FlushDestroy();
 		}
 
-		public static void Frame(float deltaTime) {
+		// input, if given, is the host's taps of this frame: after Start, before Update.
+		public static void Frame(float deltaTime, Action input = null) {
 			Time.Advance(deltaTime);
 			foreach (MonoBehaviour b in Behaviours()) {
 				if (!b.started) {
@@ -96,6 +97,7 @@ namespace UnityEngine {
 					Call(b, "Start");
 				}
 			}
+			input?.Invoke();
 			CallStarted("Update");
 			foreach (Coroutine co in coroutines.ToList()) {
 				if (!co.done && (co.owner == null || co.ready())) {

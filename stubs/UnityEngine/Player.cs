@@ -42,7 +42,7 @@ namespace UnityEngine {
 
 	public static class Application {
 		// Settable here: the host or a test picks the device and its language.
-		public static RuntimePlatform platform = RuntimePlatform.Android;
+		public static RuntimePlatform platform = EnvironmentPlatform();
 		public static SystemLanguage systemLanguage = EnvironmentLanguage();
 
 		public static string temporaryCachePath {
@@ -63,6 +63,10 @@ namespace UnityEngine {
 		internal static SystemLanguage EnvironmentLanguage() {
 			string lang = Environment.GetEnvironmentVariable("LC_ALL") ?? Environment.GetEnvironmentVariable("LANG") ?? string.Empty;
 			return lang.StartsWith("ja") ? SystemLanguage.Japanese : SystemLanguage.English;
+		}
+
+		internal static RuntimePlatform EnvironmentPlatform() {
+			return Environment.GetEnvironmentVariable("AHA_PLATFORM") == "IPhonePlayer" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android;
 		}
 	}
 

@@ -101,6 +101,7 @@ namespace UnityEngine.UI {
 		public Sprite sprite;
 		public Sprite overrideSprite;
 		public Color color = Color.white;
+		public Material material;
 	}
 
 	public class Button : MonoBehaviour {

@@ -1,4 +1,5 @@
 // One short test a job, as a player plays it.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -32,6 +33,12 @@ public class JobTests : GameTest {
 		Assert.False(Host.Find("OnValueChangedSound").GetComponent<Toggle>().isOn);
 		Assert.Equal("99", Text("HintText"));
 		Assert.Contains("Player Connected Game Service", log);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+		Engine.Quit();
+		CultureInfo.CurrentCulture = culture;
+		Restart();
+		Assert.DoesNotContain("Login Bonus !", log);
 	}
 
 	[Fact]

@@ -39,6 +39,16 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
+	public void SavedProgressGrowsWhenAPackGainsQuestions() {
+		Engine.Quit();
+		PlayerPrefs.SetString("dsD88Gga", "1,0");
+		Restart();
+		Play(1, 3);
+		Click("OnClickAnswerButton");
+		Assert.Equal(2, new Data().GetClearNumfromTitle());
+	}
+
+	[Fact]
 	public void AllClearedPacksShowClearMarksUnlockAndComingSoon() {
 		ShowPackList();
 		for (int q = 0; q < 3; q++) {
@@ -68,6 +78,23 @@ public class RuleTests : GameTest {
 		ShowPackList();
 		Assert.True(Active("PanelError"));
 		Assert.False(Active("PackButton(Clone)"));
+	}
+
+	[Fact]
+	public void ShortServerLinesAreSkippedAndAMissingPictureStillPlays() {
+		string content = Path.Combine(folder, "content");
+		foreach (string file in Directory.GetFiles(Content, "*", SearchOption.AllDirectories)) {
+			string copy = Path.Combine(content, Path.GetRelativePath(Content, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		File.AppendAllText(Path.Combine(content, "Index_V1.txt"), "003,Soon\n");
+		File.AppendAllText(Path.Combine(content, "001", "_1.txt"), "04,Extra\n");
+		File.Delete(Path.Combine(content, "001", "tex", "BG_02_1.jpg"));
+		Serve(content);
+		Restart();
+		Play(1, 2);
+		Assert.Equal(0, game.BGImage.overrideSprite.texture.width);
 	}
 
 	[Fact]

@@ -859,7 +859,7 @@ public class Ads : MonoBehaviour
 			case "5": ShowAppBankAds( appbankAdPauseRect ); break; // AppBank
 			case "6": if(isGameBannerAdmob == false)ShowAdMobBanner( adMobBannerPauseRect );else ShowAdsAdfurikun( 4 ); break; // Admob
 			case "9": ShowAdsAdfurikun( 4 ); break; // Adfuri
-			default : ShowAdMobBanner( adMobBannerPauseRect ); break;
+			default : if(isGameBannerAdmob == false)ShowAdMobBanner( adMobBannerPauseRect );else ShowAdsAdfurikun( 4 ); break;
 			}
 	}
 

@@ -181,6 +181,7 @@ public class TitleController : MonoBehaviour {
 
 		KiiCorp.Cloud.Storage.KiiUser.LogIn( am.data.userID, am.data.userPW, (KiiCorp.Cloud.Storage.KiiUser user, System.Exception e) => {
 			if (e != null) {
+				Debug.Log("KiiUser.LogIn:error:" + e.ToString());
 				return;
 			} else {
 				Debug.Log("AccessToken:(after)" + (string.IsNullOrEmpty(KiiCorp.Cloud.Storage.KiiUser.AccessToken) ? "none" : "set"));

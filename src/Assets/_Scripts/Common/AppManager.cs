@@ -173,6 +173,8 @@ public class AppManager : MonoBehaviour
         {
             //Sign Out
             SA_Singleton<UM_GameServiceManager>.instance.Disconnect();
+            UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnectedGameService;
+            UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnectedGameService;
             isCalledConnectingGameService = false;
             data.SetPlayInAuto(false);
         }
@@ -288,7 +290,7 @@ public class AppManager : MonoBehaviour
 				string[] Items = LineData[i].Split(',');
 				
 				//データの数だけ
-				if (Items.Length >= 2)
+				if (Items.Length >= 5)
 				{
                     PackInfo info = new PackInfo(Items[0], Items[1], Items[2], int.Parse(Items[3]), int.Parse(Items[4]));
 
@@ -385,7 +387,7 @@ public class AppManager : MonoBehaviour
 				string[] Items = LineData[i].Split(',');
 			
 				//データの数だけ
-				if (Items.Length > 1)
+				if (Items.Length > 6)
 				{
 					Rect rect = new Rect(int.Parse(Items[3]), int.Parse(Items[4]), int.Parse(Items[5]), int.Parse(Items[6]));
 					
@@ -578,6 +580,7 @@ public class AppManager : MonoBehaviour
             {
                 Debug.Log(www.error);
             }
+            www.Dispose();
         }
 
         //PackInfoListに追加
@@ -653,7 +656,9 @@ public class AppManager : MonoBehaviour
             else
             {
                 Debug.Log(www.error);
+                callback(tx);
             }
+            www.Dispose();
         }
     }
 
@@ -754,7 +759,9 @@ public class AppManager : MonoBehaviour
             else
             {
                 Debug.Log(www.error);
+                callback(tx);
             }
+            www.Dispose();
         }
 
     }

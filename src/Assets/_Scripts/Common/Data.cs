@@ -119,7 +119,7 @@ public class Data : MonoBehaviour
     {
         PlayerPrefs.SetString(KeyClearData, GetClearDataString());
         PlayerPrefs.SetInt(KeyHintNum, HintNum);
-        PlayerPrefs.SetString(KeyLastLoginDate, LastLoginDate.ToShortDateString());
+        PlayerPrefs.SetString(KeyLastLoginDate, LastLoginDate.ToString("s"));
     }
 
     private string GetClearDataString()
@@ -173,7 +173,7 @@ public class Data : MonoBehaviour
             {
                 Debug.Log("pack[i]:" + pack[i]);
 
-                int[] Items = new int[items.Length];
+                int[] Items = new int[i < list.Count ? Math.Max(items.Length, list[i].isQuestionCount) : items.Length];
 
                 for (int k = 0; k < items.Length; k++)
                 {
@@ -251,7 +251,8 @@ public class Data : MonoBehaviour
 
     public void SaveLastLoginDate()
     {
-        PlayerPrefs.SetString(KeyLastLoginDate, System.DateTime.Now.ToShortDateString());
+        LastLoginDate = System.DateTime.Now;
+        PlayerPrefs.SetString(KeyLastLoginDate, LastLoginDate.ToString("s"));
     }
 
 

@@ -57,6 +57,7 @@ public class WebConfig : MonoBehaviour
                 }
             }
         }
+        www.Dispose();
 
         loaded = true;
 

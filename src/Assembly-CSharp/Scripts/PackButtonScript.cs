@@ -37,7 +37,7 @@ public class PackButtonScript : MonoBehaviour {
 		LockImage.SetActive (b);
 	}
 
-    public void SerLockText(string Text)
+    public void SetLockText(string Text)
     {
         LockText.text = Text;
     }

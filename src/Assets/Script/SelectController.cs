@@ -163,7 +163,7 @@ public class SelectController : MonoBehaviour {
 		isPackNum = am.currentPackNum;
 		isPackQuestionCount = am.PackInfoList[am.currentPackNum].isQuestionCount;
 
-		StartCoroutine( AppManager.Instance.ConnectQuestinoFileLoad(isPackID, am.PackInfoList[am.currentPackNum].isVersion) );
+		StartCoroutine( AppManager.Instance.ConnectQuestionFileLoad(isPackID, am.PackInfoList[am.currentPackNum].isVersion) );
 
 		for (int q=0; q<am.PackInfoList[am.currentPackNum].isQuestionCount; q++ ) {
 			GameObject obj = Instantiate(ThumbnailButtonPrefab) as GameObject;
@@ -228,7 +228,7 @@ public class SelectController : MonoBehaviour {
 				}else{
 					t = " Stars to unlock";
 				}
-				script.SerLockText( am.data.GetUnlockQuestionsNum(pNum)+t );
+				script.SetLockText( am.data.GetUnlockQuestionsNum(pNum)+t );
 				script.SetLockImage(true);
 				script.SetClearImage(am.data.GetPackClearCount(pNum)==pk[p].isQuestionCount?true:false);
 			}
@@ -245,7 +245,7 @@ public class SelectController : MonoBehaviour {
 					isPackNum = pNum;
 					isPackQuestionCount = QuestionNum;
 
-					StartCoroutine( AppManager.Instance.ConnectQuestinoFileLoad(pk[pNum].isID, am.PackInfoList[am.currentPackNum].isVersion) );
+					StartCoroutine( AppManager.Instance.ConnectQuestionFileLoad(pk[pNum].isID, am.PackInfoList[am.currentPackNum].isVersion) );
 					Debug.Log("LoadQuestionInfoVersion:" + am.PackInfoList[am.currentPackNum].isVersion);
 
 					for (int q=0; q<QuestionNum; q++ ) {

@@ -142,7 +142,7 @@ public class TitleController : MonoBehaviour {
 	}
 
 	public void PushedGoogleButton(){
-		am.SingInOurOutGameService ();
+		am.SignInOrOutGameService ();
 	}
 
 	// Kii Cloud

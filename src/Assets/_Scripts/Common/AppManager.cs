@@ -167,7 +167,7 @@ public class AppManager : MonoBehaviour
         }
     }
 
-    public void SingInOurOutGameService()
+    public void SignInOrOutGameService()
     {
         if (SA_Singleton<UM_GameServiceManager>.instance.ConnectionSate == UM_ConnectionState.CONNECTED)
         {
@@ -322,7 +322,7 @@ public class AppManager : MonoBehaviour
     /// <summary>
     /// 品物ごとのQuestionfileのロード
     /// </summary>
-    public IEnumerator ConnectQuestinoFileLoad(string ID, int isVersion)
+    public IEnumerator ConnectQuestionFileLoad(string ID, int isVersion)
 	{
 		
 		//問題リスト
@@ -332,14 +332,14 @@ public class AppManager : MonoBehaviour
 		
 		string LocalCachePath = Application.temporaryCachePath + "/" + ID + "/" + QuestionFileName;
 		
-		string LocalIndexText = string.Empty;
+		string LocalQuestionText = string.Empty;
 
 		if (File.Exists(LocalCachePath))
 		{
 			Debug.Log("Questionfile  Load from Cache  ver." + isVersion);
 			
 			//ロードする
-			LocalIndexText = File.ReadAllText(LocalCachePath);
+			LocalQuestionText = File.ReadAllText(LocalCachePath);
 			
 		}
 		//キャッシュファイルが無い場合はデフォルトサーバーにアクセス
@@ -363,7 +363,7 @@ public class AppManager : MonoBehaviour
 			}
 			else
 			{
-				LocalIndexText = www.text;
+				LocalQuestionText = www.text;
 			}
 
 			
@@ -371,16 +371,16 @@ public class AppManager : MonoBehaviour
 
 
 		//nullチェック
-		if (!LocalIndexText.Equals(string.Empty))
+		if (!LocalQuestionText.Equals(string.Empty))
 		{
 			//QuestionFileの分割
-			string[] LineData = LocalIndexText.Split('\n');
+			string[] LineData = LocalQuestionText.Split('\n');
 			
 			if(!Directory.Exists(Path.GetDirectoryName(LocalCachePath)))
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(LocalCachePath));
 			}
-			File.WriteAllText(LocalCachePath, LocalIndexText);				
+			File.WriteAllText(LocalCachePath, LocalQuestionText);				
 			
 			for (int i = 0; i < LineData.Length; i++)
 			{
@@ -793,7 +793,7 @@ public class AppManager : MonoBehaviour
     /// <summary>
     /// //App一覧ページを開く
     /// </summary>
-    #region EvvaDor
+    #region LinkAndShare
 
     public void GoWasabiHomepage()
     {
@@ -861,6 +861,6 @@ public class AppManager : MonoBehaviour
     }
 
   
-    #endregion EvvaDor
+    #endregion LinkAndShare
 
 }

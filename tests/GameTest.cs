@@ -51,7 +51,7 @@ public abstract class GameTest : IDisposable {
 		Application.systemLanguage = language;
 		Application.platform = platform;
 		WebConfig.isLatestIndexFileVersion = 1;
-		AppManager.InterstisialsAdflag = false;
+		AppManager.InterstitialAdflag = false;
 		Application.LoadLevel("Title");
 		Run(0.5f);
 	}

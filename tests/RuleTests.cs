@@ -204,18 +204,18 @@ public class RuleTests : GameTest {
 	public void InterstitialIsLoadedOnEveryNthPlayAndShownAfterAClear() {
 		am.data.CountUpPlayCount();
 		Play(1, 1);
-		Assert.False(am.ads.isInterstisialsAdReady);
+		Assert.False(am.ads.isInterstitialAdReady);
 		Click("OnClickMissButton");
 		Click("OnClickRetry");
 		Run(1.5f);
 		Assert.Equal(3, am.data.playCount);
-		Assert.True(am.ads.isInterstisialsAdReady);
+		Assert.True(am.ads.isInterstitialAdReady);
 		Click("OnClickAnswerButton");
 		am.data.CountUpPlayCount();
 		am.data.CountUpPlayCount();
 		Run(2.5f);
 		Assert.Contains("[Ad] AdMob interstitial shown", log);
-		Assert.False(am.ads.isInterstisialsAdReady);
+		Assert.False(am.ads.isInterstitialAdReady);
 	}
 
 	[Fact]

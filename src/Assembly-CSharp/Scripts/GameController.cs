@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour {
 	private int score ;
 
 
-	private AppManager.GameState gamestateBeforPause;
+	private AppManager.GameState gamestateBeforePause;
 
 	bool isHitInterstitialAd;
 	bool isAdMobInterstitial;
@@ -142,14 +142,14 @@ public class GameController : MonoBehaviour {
 		QuestionNumText.text ="#"+  (AppManager.Instance.currentQuestionInfoNum + 1).ToString ();
 
 
-		if (AppManager.InterstisialsAdflag)
+		if (AppManager.InterstitialAdflag)
 		{
 			// インタースティシャル広告の表示
-			if (am.ads.IsHitGameEndInterstitialDisplay() && am.ads.isInterstisialsAdReady)
+			if (am.ads.IsHitGameEndInterstitialDisplay() && am.ads.isInterstitialAdReady)
 			{
 				am.ads.ShowAdMobInterstitial();
 			}
-			AppManager.InterstisialsAdflag = false;
+			AppManager.InterstitialAdflag = false;
 		}
 
 
@@ -674,7 +674,7 @@ public class GameController : MonoBehaviour {
 
 			SoundManager.Instance.PlaySE (Sounds.GameClear);
 
-			AppManager.InterstisialsAdflag = true;
+			AppManager.InterstitialAdflag = true;
 		}
 
 		Debug.Log ("Clear !");
@@ -689,7 +689,7 @@ public class GameController : MonoBehaviour {
 		Time.timeScale = 0.0f;
 		panelPause.SetActive (true);
 
-		gamestateBeforPause = am.gamestate;
+		gamestateBeforePause = am.gamestate;
 
 		am.gamestate = AppManager.GameState.Pause;
 
@@ -705,7 +705,7 @@ public class GameController : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		panelPause.SetActive (false);
 
-		am.gamestate = gamestateBeforPause;
+		am.gamestate = gamestateBeforePause;
 	
 		am.ads.ShowAdsGame();
 

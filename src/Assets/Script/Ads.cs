@@ -15,7 +15,7 @@ public class Ads : MonoBehaviour
 	private const int PopUpLowerStartCount = 3;
 
 	// アイモバイル
-	const string imobailePubID = "YOUR_IMOBILE_PUBLISHER_ID";
+	const string imobilePubID = "YOUR_IMOBILE_PUBLISHER_ID";
 	const string imobileMediaID = "YOUR_IMOBILE_MEDIA_ID";
 	const string imobileSpotTitleBanner = "YOUR_IMOBILE_SPOT_ID_TITLE_BANNER";
 	const string imobileSpotSelectBanner = "YOUR_IMOBILE_SPOT_ID_SELECT_BANNER";
@@ -64,13 +64,13 @@ public class Ads : MonoBehaviour
 	[SerializeField] NendAdBanner appbankAdEndRect;
 	[SerializeField] AdfurikunUtility adfurikun;
 
-	private bool inisializedAdMob = false;
+	private bool initializedAdMob = false;
 	private GoogleMobileAdBanner adMobBannerTitleFooter = null;
 	private GoogleMobileAdBanner adMobBannerSelectFooter = null;
 	private GoogleMobileAdBanner adMobBannerGame = null;
 	private GoogleMobileAdBanner adMobBannerPauseRect = null;
 	private GoogleMobileAdBanner adMobBannerEndRect = null;
-	public bool isInterstisialsAdReady = false;
+	public bool isInterstitialAdReady = false;
 	private bool isGameBannerAdmob = false; // ゲーム画面でADMOBが出た場合の対応
 
 	//================================================
@@ -101,7 +101,7 @@ public class Ads : MonoBehaviour
 		InitializeUnityAd(); // UnityADS
 		InitAdfurikunCustomSize(); // Adfurikunの出現位置設定
 		InitializeAdMobAds(); // AdMob
-		InitImobaileADs();	// アイモバイル
+		InitImobileADs();	// アイモバイル
 
 		initializedAd = true;
 	}
@@ -191,17 +191,17 @@ public class Ads : MonoBehaviour
 	//================================================
 	private void InitializeAdMobAds()
 	{
-		if(inisializedAdMob){ // すでに初期化されている
+		if(initializedAdMob){ // すでに初期化されている
 		   return;
 			}
 
-		inisializedAdMob = true;
+		initializedAdMob = true;
 
 		GoogleMobileAd.Init();
 		GoogleMobileAd.AddKeyword( "game" );
-		GoogleMobileAd.addEventListener( "on_interstitial_ad_loaded", OnAdMobInterstisialsLoaded );
-		GoogleMobileAd.addEventListener( "on_interstitial_ad_opened", OnAdMobInterstisialsOpen );
-		GoogleMobileAd.addEventListener( "on_interstitial_ad_closed", OnAdMobInterstisialsClose );
+		GoogleMobileAd.addEventListener( "on_interstitial_ad_loaded", OnAdMobInterstitialLoaded );
+		GoogleMobileAd.addEventListener( "on_interstitial_ad_opened", OnAdMobInterstitialOpen );
+		GoogleMobileAd.addEventListener( "on_interstitial_ad_closed", OnAdMobInterstitialClose );
 
 
 		// タイトルフッタ
@@ -239,7 +239,7 @@ public class Ads : MonoBehaviour
 
 	private void HideAdMobAds()
 	{
-		if(inisializedAdMob==false){ // まだ初期化されていない
+		if(initializedAdMob==false){ // まだ初期化されていない
 			return;
 			}
 		adMobBannerTitleFooter.Hide();
@@ -251,7 +251,7 @@ public class Ads : MonoBehaviour
 
 	private void ShowAdMobBanner( GoogleMobileAdBanner adMobBanner )
 	{
-		if(inisializedAdMob==false){ // まだ初期化されていない
+		if(initializedAdMob==false){ // まだ初期化されていない
 			return;
 			}
 
@@ -290,7 +290,7 @@ public class Ads : MonoBehaviour
 	//================================================
 	public bool IsHitGameEndInterstitialDisplay()
 	{
-		if(inisializedAdMob==false){ // まだ初期化されていない
+		if(initializedAdMob==false){ // まだ初期化されていない
 			return false;
 			}
 
@@ -320,7 +320,7 @@ public class Ads : MonoBehaviour
 
 	public void RequestAdMobInterstitial()
 	{
-		if(inisializedAdMob==false){ // まだ初期化されていない
+		if(initializedAdMob==false){ // まだ初期化されていない
 			return;
 			}
 
@@ -328,14 +328,14 @@ public class Ads : MonoBehaviour
 			return;
 			}
 
-		if(isInterstisialsAdReady==false){
+		if(isInterstitialAdReady==false){
 			GoogleMobileAd.LoadInterstitialAd();
 			}
 	}
 
 	public void ShowAdMobInterstitial()
 	{
-		if(inisializedAdMob==false){ // まだ初期化されていない
+		if(initializedAdMob==false){ // まだ初期化されていない
 			return;
 			}
 
@@ -343,23 +343,23 @@ public class Ads : MonoBehaviour
 			return;
 			}
 
-		if(isInterstisialsAdReady){
+		if(isInterstitialAdReady){
 			GoogleMobileAd.ShowInterstitialAd();
 			}
 	}
 
-	private void OnAdMobInterstisialsLoaded()
+	private void OnAdMobInterstitialLoaded()
 	{
-		isInterstisialsAdReady = true;
+		isInterstitialAdReady = true;
 	}
 
-	private void OnAdMobInterstisialsOpen()
+	private void OnAdMobInterstitialOpen()
 	{
-		isInterstisialsAdReady = false;
+		isInterstitialAdReady = false;
 		Time.timeScale = 0.0f; // Interstitialが出ている時は止める
 	}
 
-	private void OnAdMobInterstisialsClose()
+	private void OnAdMobInterstitialClose()
 	{
 		Time.timeScale = 1.0f; // 再開
 	}
@@ -367,13 +367,13 @@ public class Ads : MonoBehaviour
 	void OnAdMobHandleAdLoaded(object sender, System.EventArgs args)
 	{
 		Debug.Log("OnAdMobHandleAdLoaded:" + sender );
-		isInterstisialsAdReady = true;
+		isInterstitialAdReady = true;
 	}
 
 	void OnAdMobHandleAdOpened(object sender, System.EventArgs args)
 	{
 		Debug.Log("OnAdMobHandleAdOpened:" + sender );
-		isInterstisialsAdReady = false;
+		isInterstitialAdReady = false;
 	}
 
 	//================================================
@@ -534,16 +534,16 @@ public class Ads : MonoBehaviour
 	//================================================
 	// アイモバイル
 	//================================================
-	private void InitImobaileADs()
+	private void InitImobileADs()
 	{
 		// iMobileSdkAds:フルスクリーン広告の登録
-		IMobileSdkAdsUnityPlugin.registerFullScreen(imobailePubID  , imobileMediaID, imobileSpotPopUp );
+		IMobileSdkAdsUnityPlugin.registerFullScreen(imobilePubID  , imobileMediaID, imobileSpotPopUp );
 		// iMobileSdkAds:インライン広告の登録
-		IMobileSdkAdsUnityPlugin.registerInline(imobailePubID  , imobileMediaID, imobileSpotTitleBanner );
-		IMobileSdkAdsUnityPlugin.registerInline(imobailePubID  , imobileMediaID, imobileSpotSelectBanner );
-		IMobileSdkAdsUnityPlugin.registerInline(imobailePubID  , imobileMediaID, imobileSpotGameBanner );
-		IMobileSdkAdsUnityPlugin.registerInline(imobailePubID  , imobileMediaID, imobileSpotPauseRect );
-		IMobileSdkAdsUnityPlugin.registerInline(imobailePubID  , imobileMediaID, imobileSpotEndRect );
+		IMobileSdkAdsUnityPlugin.registerInline(imobilePubID  , imobileMediaID, imobileSpotTitleBanner );
+		IMobileSdkAdsUnityPlugin.registerInline(imobilePubID  , imobileMediaID, imobileSpotSelectBanner );
+		IMobileSdkAdsUnityPlugin.registerInline(imobilePubID  , imobileMediaID, imobileSpotGameBanner );
+		IMobileSdkAdsUnityPlugin.registerInline(imobilePubID  , imobileMediaID, imobileSpotPauseRect );
+		IMobileSdkAdsUnityPlugin.registerInline(imobilePubID  , imobileMediaID, imobileSpotEndRect );
 
 		// iMobileSdkAds:SDK開始
 		IMobileSdkAdsUnityPlugin.start(imobileSpotPopUp);

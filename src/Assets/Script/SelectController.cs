@@ -69,7 +69,7 @@ public class SelectController : MonoBehaviour {
 		HintNumText.text = h.ToString();
 		LeaderboardText.text = "" + am.data.GetAllQuestionsClearNum().ToString("#,0");
 
-		AppManager.InterstisialsAdflag = false;
+		AppManager.InterstitialAdflag = false;
 	}
 	
 	void OnDestroy () {

@@ -42,7 +42,7 @@ public class AppManager : MonoBehaviour
     public int currentPackNum;
     public int currentQuestionInfoNum;
 
-    public static bool InterstisialsAdflag;
+    public static bool InterstitialAdflag;
 
     public WebConfig webConfig { get; private set; }
 

@@ -238,7 +238,7 @@ public class SelectController : MonoBehaviour {
 
 				// Play SE
 				if(packClearflag){
-					SoundManager.Instance.PlaySE(0);
+					SoundManager.Instance.PlaySE(Sounds.Open);
 					am.currentPackNum = pNum;
 
 					isPackID = isID;
@@ -267,7 +267,7 @@ public class SelectController : MonoBehaviour {
 					setThumbnailButtonflag = true;
 
 				}else{
-					SoundManager.Instance.PlaySE(1);
+					SoundManager.Instance.PlaySE(Sounds.Cancel);
 				}
 			});
 		}
@@ -298,7 +298,7 @@ public class SelectController : MonoBehaviour {
 	public void OnClickPackSelect()
 	{
 		if(am.gamestate == AppManager.GameState.QuestionSelect){
-			SoundManager.Instance.PlaySE(1);
+			SoundManager.Instance.PlaySE(Sounds.Cancel);
 			am.gamestate = AppManager.GameState.PackSelect;
 			setThumbnailButtonflag = false;
 			ThumbnailLoadflag = false;
@@ -314,7 +314,7 @@ public class SelectController : MonoBehaviour {
 
 	public void OnClickHome()
 	{
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(Sounds.Cancel);
 		Application.LoadLevel("Title");
 	}
 
@@ -324,13 +324,13 @@ public class SelectController : MonoBehaviour {
 	}
 	
 	public void PushedLBButton(){
-		SoundManager.Instance.PlaySE(0);
+		SoundManager.Instance.PlaySE(Sounds.Open);
 		am.ShowLeaderBoardUI ();
 	}
 
 	public void OnClickMovieAd(){
 
-		SoundManager.Instance.PlaySE(0);
+		SoundManager.Instance.PlaySE(Sounds.Open);
 		if(am.ads.IsReadyUnityAdRewarded()){
 			am.ads.ShowUnityAdRewarded(delegate(UnityEngine.Advertisements.ShowResult result) {
 				if (result == UnityEngine.Advertisements.ShowResult.Finished) {

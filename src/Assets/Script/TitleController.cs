@@ -84,7 +84,7 @@ public class TitleController : MonoBehaviour {
 
 	void CallbackWebConfigLoaded(){
 		Debug.Log("CallbackWebConfigLoaded (TitleController)");
-		if(am.gamestate == 0){
+		if(am.gamestate == AppManager.GameState.Title){
 			am.ads.ShowAdsTitle();
 			am.ads.ShowImobaAdsPopUp();
 		}
@@ -92,28 +92,28 @@ public class TitleController : MonoBehaviour {
 
 	public void OnClickPlay()
 	{
-		SoundManager.Instance.PlaySE(0);
+		SoundManager.Instance.PlaySE(Sounds.Open);
 		am.gamestate = AppManager.GameState.PackSelect;
 		Application.LoadLevel("Select");
 	}
 
 	public void OnValueChangedSound(bool isOn){
-		SoundManager.Instance.PlaySE(0);
+		SoundManager.Instance.PlaySE(Sounds.Open);
 		am.data.SetSound (isOn);
 	}
 
 	public void OnClickWasabi(){
-		SoundManager.Instance.PlaySE(0);	// tmp
+		SoundManager.Instance.PlaySE(Sounds.Open);	// tmp
 		am.GoWasabiHomepage ();
 	}
 
 	public void OnClickMoreWasabi(){
-		SoundManager.Instance.PlaySE(0);	// tmp
+		SoundManager.Instance.PlaySE(Sounds.Open);	// tmp
 		am.GoWasabiAppListPage ();
 	}
 	
 	public void PushedLBButton(){
-		SoundManager.Instance.PlaySE(0);
+		SoundManager.Instance.PlaySE(Sounds.Open);
 		am.ShowLeaderBoardUI ();
 	}
 
@@ -128,13 +128,13 @@ public class TitleController : MonoBehaviour {
 			am.webConfig.isTestMode = true;
 			Debug.Log("TestMode");
 			countTestModeChange=0;
-			SoundManager.Instance.PlaySE(1);
+			SoundManager.Instance.PlaySE(Sounds.Cancel);
 			am.LoadWebConfigReloadForTest(CallbackWebConfigLoaded);
 		}
 	}
 
 	public void PushedAlertButton(){
-		SoundManager.Instance.PlaySE(0);
+		SoundManager.Instance.PlaySE(Sounds.Open);
 		GUIDialog dialog = panelDialogAlert.GetComponent<GUIDialog>();
 		dialog.ShowDialog();
 

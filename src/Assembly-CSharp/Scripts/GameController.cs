@@ -128,13 +128,13 @@ public class GameController : MonoBehaviour {
 		HintPanel.SetActive (false);
 
 		
-		int i1 = am.data.HintNum;
-		int i2 = 99;
+		int hintNum = am.data.HintNum;
+		int hintNumMax = 99;
 
-		if (i1 > i2)
-			i1 = i2;
+		if (hintNum > hintNumMax)
+			hintNum = hintNumMax;
 
-		HintNumText.text = i1.ToString ();
+		HintNumText.text = hintNum.ToString ();
 
 
 		SharePanel.SetActive (false);
@@ -252,8 +252,8 @@ public class GameController : MonoBehaviour {
 
 	void GameInit(){
 
-		TimeSlider.maxValue = (float)ThinkingTime;
-		TimeSlider.value = (float)ThinkingTime;
+		TimeSlider.maxValue = ThinkingTime;
+		TimeSlider.value = ThinkingTime;
 		loadtime = Time.time;
 	}
 
@@ -482,11 +482,11 @@ public class GameController : MonoBehaviour {
 		bool Ret = am.data.SetClearData (am.currentPackNum, am.currentQuestionInfoNum);
 
 
-		int ii =  am.data.GetAllQuestionsClearNum();
+		int clearNum =  am.data.GetAllQuestionsClearNum();
 
-		Debug.Log( "SendScore:" + ii);
+		Debug.Log( "SendScore:" + clearNum);
 
-		am.ReportScoreToGameService(ii);
+		am.ReportScoreToGameService(clearNum);
 
 		yield return new WaitForSeconds(waitTime);
 
@@ -585,13 +585,13 @@ public class GameController : MonoBehaviour {
 
 		}
 
-		int i1 = am.data.HintNum;
-		int i2 = 99;
+		int hintNum = am.data.HintNum;
+		int hintNumMax = 99;
 
-		if (i1 > i2)
-			i1 = i2;
+		if (hintNum > hintNumMax)
+			hintNum = hintNumMax;
 
-		HintNumText.text = i1.ToString ();
+		HintNumText.text = hintNum.ToString ();
 		
 	}
 
@@ -763,13 +763,13 @@ public class GameController : MonoBehaviour {
 
 
 				}
-				int i1 = am.data.HintNum;
-				int i2 = 99;
+				int hintNum = am.data.HintNum;
+				int hintNumMax = 99;
 
-				if (i1 > i2)
-					i1 = i2;
+				if (hintNum > hintNumMax)
+					hintNum = hintNumMax;
 
-				HintNumText.text = i1.ToString ();
+				HintNumText.text = hintNum.ToString ();
 
 				SharePanel.SetActive (false);
 			}
@@ -804,13 +804,13 @@ public class GameController : MonoBehaviour {
 				}
 
 
-				int i1 = am.data.HintNum;
-				int i2 = 99;
+				int hintNum = am.data.HintNum;
+				int hintNumMax = 99;
 
-				if (i1 > i2)
-					i1 = i2;
+				if (hintNum > hintNumMax)
+					hintNum = hintNumMax;
 
-				HintNumText.text = i1.ToString ();
+				HintNumText.text = hintNum.ToString ();
 
 				SharePanel.SetActive(false);
 			}

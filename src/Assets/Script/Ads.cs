@@ -745,7 +745,7 @@ public class Ads : MonoBehaviour
 
 		// [下]物により変える様子
 		string[] sAdOrder = am.webConfig.GetAdOrderArray( "TITLE" );
-		int iLoop = (int)sAdOrder.Length;
+		int iLoop = sAdOrder.Length;
 		if( iLoop <= 0 )
 			return;
 
@@ -780,7 +780,7 @@ public class Ads : MonoBehaviour
 
 		// [下]物により変える様子
 		string[] sAdOrder = am.webConfig.GetAdOrderArray( "SELECT" );
-		int iLoop = (int)sAdOrder.Length;
+		int iLoop = sAdOrder.Length;
 		if( iLoop <= 0 )
 			return;
 
@@ -813,7 +813,7 @@ public class Ads : MonoBehaviour
 
 		// [下]物により変える様子
 		string[] sAdOrder = am.webConfig.GetAdOrderArray( "GAME" );
-		int iLoop = (int)sAdOrder.Length;
+		int iLoop = sAdOrder.Length;
 		if( iLoop <= 0 )
 			return;
 
@@ -846,7 +846,7 @@ public class Ads : MonoBehaviour
 
 		// [下]物により変える様子
 		string[] sAdOrder = am.webConfig.GetAdOrderArray( "PAUSE" );
-		int iLoop = (int)sAdOrder.Length;
+		int iLoop = sAdOrder.Length;
 		if( iLoop <= 0 )
 			return;
 
@@ -877,7 +877,7 @@ public class Ads : MonoBehaviour
 
 		// [下]物により変える様子
 		string[] sAdOrder = am.webConfig.GetAdOrderArray( "END" );
-		int iLoop = (int)sAdOrder.Length;
+		int iLoop = sAdOrder.Length;
 		if( iLoop <= 0 )
 			return;
 

@@ -46,8 +46,7 @@ public class TitleController : MonoBehaviour {
 			am.isNativeCheckOK = true;
 		}
 
-		Ads ads = am.ads;
-		ads.InitializeAd();
+		am.ads.InitializeAd();
 	}
 
 	void Start () {

@@ -149,7 +149,7 @@ public class Data : MonoBehaviour
     {
         List<PackInfo> list = AppManager.Instance.PackInfoList;
 
-        string[] pack = ClearDataString.Split('|') == null ? null : ClearDataString.Split('|');
+        string[] pack = ClearDataString.Split('|');
 
         Debug.Log("------SetClearListfromString test:" + pack.Length + ":" + list.Count);
 
@@ -173,13 +173,13 @@ public class Data : MonoBehaviour
             {
                 Debug.Log("pack[i]:" + pack[i]);
 
-                int[] Items = new int[i < list.Count ? Math.Max(items.Length, list[i].isQuestionCount) : items.Length];
+                int[] clearData = new int[i < list.Count ? Math.Max(items.Length, list[i].isQuestionCount) : items.Length];
 
                 for (int k = 0; k < items.Length; k++)
                 {
-                    Items[k] = int.Parse(items[k]);
+                    clearData[k] = int.Parse(items[k]);
                 }
-                ClearDataList.Add(Items);
+                ClearDataList.Add(clearData);
             }
         }
 
@@ -201,16 +201,16 @@ public class Data : MonoBehaviour
 
         List<int[]> readClearDataList = new List<int[]>();
 
-        string[] pack = datas.Split('|') == null ? null : datas.Split('|');
+        string[] pack = datas.Split('|');
         for (int i = 0; i < pack.Length; i++)
         {
             string[] items = pack[i].Split(',');
-            int[] Items = new int[items.Length];
+            int[] clearData = new int[items.Length];
             for (int k = 0; k < items.Length; k++)
             {
-                Items[k] = int.Parse(items[k]);
+                clearData[k] = int.Parse(items[k]);
             }
-            readClearDataList.Add(Items);
+            readClearDataList.Add(clearData);
         }
         int clearNum = 0;
 
